@@ -40,6 +40,7 @@ public class Loading : MonoBehaviour
 			TTUButtonPressedAnimSc.SetDefaultSound(defaultBtnSound);
 		}
 			
+		TTUSingleton<TTUSocial>.Instance.onAuthenticateEvent += OnSocialComplete;
 		TTUSingleton<TTUSocial>.Instance.Authenticate ();
 		TTUSingleton<RealTimeService>.Instance.Init ("MultiplayerGame");
 	}

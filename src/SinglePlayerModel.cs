@@ -50,7 +50,7 @@ public class SinglePlayerModel : DORMEZOSingleton<SinglePlayerModel> {
     public int Credits
 	{
 		get {
-            return 8217;
+            return DORMEZOPlayerPrefsWrapperSc.GetValue("Credits", 0);
 		}
 		set {
 			DORMEZOPlayerPrefsWrapperSc.SetValue("Credits", value);
