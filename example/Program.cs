@@ -60,7 +60,10 @@ public static class Program
 				GameObject shown = EngineHost.FindAny(w[1]);
 				if (shown == null) return w[1] + ": none";
 				UILabel label = shown.GetComponent<UILabel>();
-				return w[1] + ": " + (label != null ? "\"" + label.text + "\"" : shown.activeInHierarchy ? "active" : "inactive");
+				if (label != null) return w[1] + ": \"" + label.text + "\"";
+				Vector3 up = shown.transform.up;
+				return string.Format(CultureInfo.InvariantCulture, "{0}: {1}, at {2}, facing {3:0}°", w[1], shown.activeInHierarchy ? "active" : "inactive",
+					shown.transform.position, Math.Atan2(up.y, up.x) * 180 / Math.PI);
 			case "scene":
 				Application.LoadLevel(w[1]);
 				EngineHost.Frame(FrameTime);

@@ -177,6 +177,7 @@ public static class Scenes
 		AnimatedPanel continuePanel = Window("ContinuePanel");
 		continuePanel.gameObject.AddComponent<ContinuePanelButtons>();
 		AnimatedPanel gameEnd = Window("GameEndPanel");
+		MenuButton("PauseBtn", GamePanelType.Pause);
 		MenuButton("ResumeBtn", GamePanelType.BackButton);
 		Switcher(new[] { GamePanelType.ContinueGame, GamePanelType.Pause, GamePanelType.GameEnd }, continuePanel, main.pauseCont, gameEnd);
 	}
