@@ -62,8 +62,9 @@ public static class Program
 				UILabel label = shown.GetComponent<UILabel>();
 				if (label != null) return w[1] + ": \"" + label.text + "\"";
 				Vector3 up = shown.transform.up;
-				return string.Format(CultureInfo.InvariantCulture, "{0}: {1}, at {2}, facing {3:0}°", w[1], shown.activeInHierarchy ? "active" : "inactive",
-					shown.transform.position, Math.Atan2(up.y, up.x) * 180 / Math.PI);
+				UIWidget widget = shown.GetComponent<UIWidget>();
+				return string.Format(CultureInfo.InvariantCulture, "{0}: {1}, at {2}, facing {3:0}°{4}", w[1], shown.activeInHierarchy ? "active" : "inactive",
+					shown.transform.position, Math.Atan2(up.y, up.x) * 180 / Math.PI, widget != null ? ", alpha " + widget.alpha : string.Empty);
 			case "scene":
 				Application.LoadLevel(w[1]);
 				EngineHost.Frame(FrameTime);
