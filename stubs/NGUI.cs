@@ -18,7 +18,6 @@ public class UILabel : UIWidget
 public class UI2DSprite : UIWidget
 {
 	public float fillAmount = 1f;
-	public Sprite sprite2D;
 }
 
 public class UITexture : UIWidget

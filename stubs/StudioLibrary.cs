@@ -129,18 +129,10 @@ public class TTUNetworkCheck : TTUSingleton<TTUNetworkCheck>
 public class TTUOverLayMsg : TTUSingleton<TTUOverLayMsg>
 {
 	public event Action OnOverlayDismissed;
-	public string message;
 
 	public void Show(string text, bool showOkButton)
 	{
-		message = text;
 		Debug.Log("Overlay: " + text);
-	}
-
-	public void Dismiss()
-	{
-		message = null;
-		if (OnOverlayDismissed != null) OnOverlayDismissed();
 	}
 }
 

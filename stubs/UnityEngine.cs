@@ -14,7 +14,6 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		public static float deltaTime;
 		public static float time;
-		public static float unscaledDeltaTime;
 		public static int frameCount;
 	}
 
@@ -31,7 +30,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public Color backgroundColor = Color.black;
-		public bool orthographic = true;
 		public float orthographicSize = 8f;
 		public float aspect = 9f / 16f;
 
@@ -87,7 +85,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
-		public float volume = 1f;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = clip != null; }
 		public void Pause() { isPlaying = false; }
@@ -111,16 +108,11 @@ namespace UnityEngine
 		public static string GetString(string key, string def = "") { object v; return values.TryGetValue(key, out v) && v is string ? (string)v : def; }
 		public static void SetString(string key, string value) { values[key] = value; }
 		public static void DeleteAll() { values.Clear(); }
-		public static void Save() { }
 	}
-
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
 	{
 		public Vector2 position;
-		public TouchPhase phase;
-		public int fingerId;
 	}
 
 	/// <summary>The host sets the touches that are down.</summary>
@@ -136,15 +128,9 @@ namespace UnityEngine
 		public static int height = 1136;
 	}
 
-	public interface ILocalUser
-	{
-		bool authenticated { get; }
-		string userName { get; }
-	}
-
 	public static class Social
 	{
-		public class LocalUser : ILocalUser
+		public class LocalUser
 		{
 			public bool authenticated { get; set; }
 			public string userName { get; set; }
@@ -155,8 +141,7 @@ namespace UnityEngine
 
 	public static class Handheld
 	{
-		public static int vibrations;
-		public static void Vibrate() { vibrations++; }
+		public static void Vibrate() { }
 	}
 
 	/// <summary>Writes to standard output and keeps the lines for whoever reads them.</summary>
@@ -173,7 +158,6 @@ namespace UnityEngine
 		}
 
 		public static void LogError(object message) { Log(message); }
-		public static void LogWarning(object message) { Log(message); }
 	}
 
 	public static class Gizmos

@@ -16,7 +16,6 @@ namespace UnityEngine
 		public Vector3(float x, float y, float z = 0f) { this.x = x; this.y = y; this.z = z; }
 
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
-		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
 		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
 		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
@@ -145,7 +144,6 @@ namespace UnityEngine
 		public const float Rad2Deg = 180f / PI;
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		public static float Clamp01(float v) { return v < 0 ? 0 : (v > 1 ? 1 : v); }
-		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static float MoveTowards(float current, float target, float maxDelta)
 		{
 			if (Math.Abs(target - current) <= maxDelta) return target;

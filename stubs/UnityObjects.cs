@@ -178,8 +178,6 @@ namespace UnityEngine
 			EngineHost.coroutines.RemoveAll(c => c.owner == this && c.methodName == methodName);
 		}
 
-		public void StopAllCoroutines() { EngineHost.coroutines.RemoveAll(c => c.owner == this); }
-
 		public void Invoke(string methodName, float time)
 		{
 			EngineHost.invokes.Add(new EngineHost.PendingInvoke { owner = this, methodName = methodName, at = Time.time + time });
@@ -190,7 +188,6 @@ namespace UnityEngine
 			EngineHost.invokes.RemoveAll(i => i.owner == this && i.methodName == methodName);
 		}
 
-		public void CancelInvoke() { EngineHost.invokes.RemoveAll(i => i.owner == this); }
 	}
 
 	public class Transform : Component
@@ -199,7 +196,6 @@ namespace UnityEngine
 		internal readonly List<Transform> _children = new List<Transform>();
 		public Vector3 localPosition;
 		public Quaternion localRotation = Quaternion.identity;
-		public Vector3 localScale = Vector3.one;
 
 		public Transform parent
 		{

@@ -76,7 +76,7 @@ public class MenuTests : SceneTest
 		OpenLeaderboard();
 		Cmd("net off");
 		Cmd("send FBHighScorePanel LoginToFacebook");
-		Assert.Equal("No Internet Connection!", TTUSingleton<TTUOverLayMsg>.Instance.message);
+		Assert.True(Logged("Overlay: No Internet Connection!"));
 		Assert.False(FB.IsLoggedIn);
 		Assert.Empty(Leaderboard.scrollViewButtons);
 
