@@ -144,7 +144,7 @@ public class GameTests : SceneTest
 	{
 		Play();
 		Runner.GetComponent<GamePlayer>().Explode();
-		while (Text("Level") == "1") EngineHost.Frame(Program.FrameTime);
+		for (int frame = 0; frame < 60 * 130 && Text("Level") == "1"; frame++) EngineHost.Frame(Program.FrameTime);
 		Assert.All(GameObject.FindGameObjectsWithTag("Obstacle").Concat(GameObject.FindGameObjectsWithTag("Pickup")), o => Assert.True(o.renderer.isVisible));
 		Assert.Equal(1, TTUSingleton<GLDManager>.Instance.CurrentLevel);
 		Run(1.8f);
