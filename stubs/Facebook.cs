@@ -120,13 +120,12 @@ public static class FB
 
 	public static void API(string query, Facebook.HttpMethod method, Action<FBResult> callback = null, Dictionary<string, string> formData = null)
 	{
-		FBResult result = Offline() ?? Serve(query, method, formData);
+		FBResult result = Refused() ?? Serve(query, method, formData);
 		if (callback != null) callback(result);
 	}
 
 	private static FBResult Serve(string query, Facebook.HttpMethod method, Dictionary<string, string> formData)
 	{
-		if (!IsLoggedIn) return new FBResult { Error = "not logged in" };
 		if (query == "/me/scores" && method == Facebook.HttpMethod.POST)
 		{
 			_scores[UserId] = int.Parse(formData["score"]);
@@ -150,7 +149,7 @@ public static class FB
 		string picture, string mediaSource, string actionName, string actionLink, string reference,
 		Dictionary<string, string[]> properties, Action<FBResult> callback)
 	{
-		FBResult result = Offline() ?? (IsLoggedIn ? null : new FBResult { Error = "not logged in" });
+		FBResult result = Refused();
 		if (result == null)
 		{
 			feeds.Add(linkName + " " + linkCaption);
@@ -162,13 +161,19 @@ public static class FB
 	public static void AppRequest(string message, string[] to, List<object> filters, string[] excludeIds,
 		int? maxRecipients, string data, string title, Action<FBResult> callback)
 	{
-		FBResult result = Offline() ?? (IsLoggedIn ? null : new FBResult { Error = "not logged in" });
+		FBResult result = Refused();
 		if (result == null)
 		{
 			string[] ids = _picked.Where(id => _names.ContainsKey(id) && id != PlayerId).ToArray();
 			result = new FBResult { Text = JsonSerializer.Serialize(new { request = "req" + ids.Length, to = ids }) };
 		}
 		if (callback != null) callback(result);
+	}
+
+	/// <summary>The error a logged-in call gets offline or before login; null when it may go on.</summary>
+	private static FBResult Refused()
+	{
+		return Offline() ?? (IsLoggedIn ? null : new FBResult { Error = "not logged in" });
 	}
 
 	private static FBResult Offline()

@@ -87,11 +87,7 @@ namespace UnityEngine
 			return c;
 		}
 
-		public T GetComponent<T>() where T : class
-		{
-			foreach (Component c in _components) if (c is T && !c._destroyed) return c as T;
-			return null;
-		}
+		public T GetComponent<T>() where T : class { return GetComponent(typeof(T)) as T; }
 
 		public Component GetComponent(Type type)
 		{

@@ -1,5 +1,4 @@
 using System.Linq;
-using Game;
 using UnityEngine;
 using Xunit;
 
@@ -25,12 +24,6 @@ public class MatchTests : SceneTest
 	{
 		StartMatch();
 		Run(3.1f);
-	}
-
-	private static void Crash()
-	{
-		GamePlayer runner = EngineHost.FindAny("Player").GetComponent<GamePlayer>();
-		runner.SendMessage("OnTriggerEnter", new GameObject { tag = "Obstacle" }.AddComponent<Collider>());
 	}
 
 	[Fact]
@@ -106,7 +99,7 @@ public class MatchTests : SceneTest
 	{
 		Race();
 		Run(1f);
-		Crash();
+		Crash("Player");
 		Run(0.1f);
 		Assert.IsType<DieDto>(BaseDto.Deserialize(Server.sent[Server.sent.Count - 2]));
 		Assert.Equal(Model.MyData.Score, ((GameOverDto)BaseDto.Deserialize(Server.sent.Last())).score);
@@ -143,13 +136,13 @@ public class MatchTests : SceneTest
 	public void ReplayNewGameShareAndTheOpponentLeaving()
 	{
 		Race();
-		Crash();
+		Crash("Player");
 		Cmd("send MultiPlayerGameOverPanel OnReplay");
 		Assert.True(Active("PreGamePanel"));
 		Assert.False(Active("MultiPlayerGameOverPanel"));
 		Run(3.1f);
 		Assert.False(Active("PreGamePanel"));
-		Crash();
+		Crash("Player");
 
 		Cmd("send MultiPlayerGameOverPanel OnNewGame");
 		Assert.False(Model.IsConnected);
@@ -158,7 +151,7 @@ public class MatchTests : SceneTest
 		Run(0.1f);
 		Assert.Equal("Dan", Text("PreGameHimName"));
 		Run(3.1f);
-		Crash();
+		Crash("Player");
 
 		Cmd("send MultiPlayerGameOverPanel OnShare");
 		Assert.Contains("I just beat Dan!", FB.feeds.Single());
@@ -168,7 +161,7 @@ public class MatchTests : SceneTest
 		Cmd("send MultiPlayerGameOverPanel OnNewGame");
 		Cmd("opponent join Eve");
 		Run(3.2f);
-		Crash();
+		Crash("Player");
 		Assert.True(Find<Collider>("ReadyBtn2").enabled);
 		Cmd("opponent leave");
 		Assert.False(Find<Collider>("ReadyBtn1").enabled);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Game;
 using UnityEngine;
 using Xunit;
 
@@ -104,7 +103,7 @@ public class MenuTests : SceneTest
 		Run(0.1f);
 		Cmd("touch left");
 		Run(3f);
-		EngineHost.FindAny("PlayerContainer").GetComponentsInChildren<GamePlayer>()[0].SendMessage("OnTriggerEnter", new GameObject { tag = "Obstacle" }.AddComponent<Collider>());
+		Crash("Player");
 		Run(1.2f);
 		Assert.Equal(int.Parse(Text("Score")), FB.ScoreOf(FB.PlayerId));
 	}

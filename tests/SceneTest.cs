@@ -32,5 +32,11 @@ public abstract class SceneTest : IDisposable
 
 	protected static string Text(string name) { return Find<UILabel>(name).text; }
 
+	/// <summary>The named runner hits an obstacle.</summary>
+	protected static void Crash(string runner)
+	{
+		EngineHost.FindAny(runner).SendMessage("OnTriggerEnter", new GameObject { tag = "Obstacle" }.AddComponent<Collider>());
+	}
+
 	protected static bool Logged(string text) { return Debug.lines.Any(l => l.Contains(text)); }
 }
