@@ -62,6 +62,7 @@ public class MultiplayerGameMain : MonoBehaviour {
 	private void StartCountDown () {
 		_isRacing = false;
 		_score = 0;
+		_scoreTimeCounter = 0;
 		_myDir = _hisDir = 0;
 		_model.MyData.Score = _model.HisData.Score = 0;
 		_lineMoveController.Init();
