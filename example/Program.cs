@@ -57,20 +57,21 @@ public static class Program
 					go.SendMessage("OnApplicationPause", w[1] == "on");
 				return null;
 			case "show":
-				GameObject shown = EngineHost.FindAny(w[1]);
-				if (shown == null) return w[1] + ": none";
-				UILabel label = shown.GetComponent<UILabel>();
-				if (label != null) return w[1] + ": \"" + label.text + "\"";
-				Vector3 up = shown.transform.up;
-				UIWidget widget = shown.GetComponent<UIWidget>();
-				return string.Format(CultureInfo.InvariantCulture, "{0}: {1}, at {2}, facing {3:0}°{4}", w[1], shown.activeInHierarchy ? "active" : "inactive",
-					shown.transform.position, Math.Atan2(up.y, up.x) * 180 / Math.PI, widget != null ? ", alpha " + widget.alpha : string.Empty);
+				GameObject[] shown = EngineHost.FindAll(w[1]);
+				if (shown.Length == 0) return w[1] + ": none";
+				return string.Join(Environment.NewLine, shown.Select(Describe));
 			case "scene":
 				Application.LoadLevel(w[1]);
-				EngineHost.Frame(FrameTime);
+				// A scene loads at the end of a frame and its scripts start in the next one, which may
+				// load the next scene in turn.
+				do EngineHost.Frame(FrameTime);
+				while (EngineHost.loadedFrame == Time.frameCount);
 				return "scene " + EngineHost.currentScene;
 			case "net":
 				Application.internetReachability = w[1] == "on" ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+				return null;
+			case "signin":
+				Social.localUser.authenticated = w[1] == "on";
 				return null;
 			case "fb":
 				if (w[1] == "pick") FB.PickFriends(w.Skip(2).ToArray());
@@ -88,6 +89,17 @@ public static class Program
 				return null;
 		}
 		return "unknown command " + w[0];
+	}
+
+	/// <summary>A label's text, or whether the object is active, where it is and where it faces.</summary>
+	private static string Describe(GameObject shown)
+	{
+		UILabel label = shown.GetComponent<UILabel>();
+		if (label != null) return shown.name + ": \"" + label.text + "\"";
+		Vector3 up = shown.transform.up;
+		UIWidget widget = shown.GetComponent<UIWidget>();
+		return string.Format(CultureInfo.InvariantCulture, "{0}: {1}, at {2}, facing {3:0}°{4}", shown.name, shown.activeInHierarchy ? "active" : "inactive",
+			shown.transform.position, Math.Atan2(up.y, up.x) * 180 / Math.PI, widget != null ? ", alpha " + widget.alpha : string.Empty);
 	}
 
 	private static Touch Touch(float x) { return new Touch { position = new Vector2(x, Screen.height / 2f) }; }

@@ -88,6 +88,7 @@ public static class Scenes
 		Add<Loading>("Loading").defaultBtnSound = Clip("button");
 		GameObject splash = Obj("SplashImage", null, typeof(UI2DSprite));
 		splash.AddComponent<SplashImage>().isAndroid = true;
+		Add<DailyBonusModel>("DailyBonusModel");
 	}
 
 	public static void MainMenu()
@@ -111,7 +112,7 @@ public static class Scenes
 
 		FBReminderBox reminder = Add<FBReminderBox>("FBReminderBox");
 		reminder.transform.localPosition = new Vector3(0, 2000, 0);
-		TweenAlpha reminderFade = Obj("Box", reminder.gameObject, typeof(UIWidget), typeof(TweenAlpha)).GetComponent<TweenAlpha>();
+		TweenAlpha reminderFade = Obj("Box", reminder.gameObject, typeof(UIWidget), typeof(TweenAlpha), typeof(PanelPositionReset)).GetComponent<TweenAlpha>();
 		reminderFade.GetComponent<UIWidget>().alpha = 0;
 		reminderFade.duration = 0.5f;
 		reminderFade.enabled = false;
@@ -128,6 +129,9 @@ public static class Scenes
 		multiplayer.quickMatchButton = Add<UI2DSprite>("QuickMatchBtn", multiplayer.gameObject);
 		multiplayer.inviteButton = Add<UI2DSprite>("InviteBtn", multiplayer.gameObject);
 		Obj("AndroidBtn", null, typeof(AndroidBtn));
+		ToggleBtn toggle = Add<ToggleBtn>("ToggleBtn");
+		toggle.enabled = Obj("ToggleEnabled", toggle.gameObject);
+		toggle.disabled = Obj("ToggleDisabled", toggle.gameObject);
 
 		MenuButton("LeaderboardBtn", GamePanelType.Leaderboard);
 		MenuButton("LanguageBtn", GamePanelType.Language);
@@ -150,7 +154,7 @@ public static class Scenes
 		tutorial.steps = new UIWidget[3];
 		for (int i = 0; i < 3; i++) tutorial.steps[i] = Add<UIWidget>("TutorialStep" + i, tutorial.gameObject);
 		game.GetComponent<TutorialManager>().tutorialPanel = tutorial;
-		TutorialIndicationBtn indication = Add<TutorialIndicationBtn>("TutorialIndicationBtn", tutorial.gameObject);
+		TutorialIndicationBtn indication = Add<TutorialIndicationBtn>("TutorialIndicationBtn", tutorial.steps[0].gameObject);
 		indication.indicator = Obj("Indicator", indication.gameObject);
 
 		GameObject popup = Obj("Popup", null, typeof(UILabel), typeof(PlayerShadowOSF));

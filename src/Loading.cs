@@ -34,7 +34,6 @@ public class Loading : MonoBehaviour
 
 		TTUSingleton<ShareManager>.Instance.Init (TTUConfig.Instance ().GetValue ("storeLink", string.Empty));
 		AddNotifications ();
-		Debug.Log ("Loading.Start daily bonus due: " + TTUSingleton<DailyBonusModel>.Instance.HasDailBonus);
 
 		if (defaultBtnSound != null)
 		{

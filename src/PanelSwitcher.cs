@@ -26,7 +26,7 @@ public class PanelSwitcher : MonoBehaviour {
 			ShowableWindow current = _shown[_shown.Count - 1];
 			_shown.RemoveAt(_shown.Count - 1);
 			current.Hide();
-			if (_shown.Count > 0) _shown[_shown.Count - 1].Show();
+			if (_shown.Count > 0) Show(_shown[_shown.Count - 1]);
 			return;
 		}
 
@@ -39,6 +39,14 @@ public class PanelSwitcher : MonoBehaviour {
 		}
 		_shown.Remove(window);
 		_shown.Add(window);
+		Show(window);
+	}
+
+	/// <summary>
+	/// A window shown again within its hide must not be closed by the hide's pending call.
+	/// </summary>
+	private void Show (ShowableWindow window) {
+		LeanTween.cancel(window.gameObject);
 		window.Show();
 	}
 }

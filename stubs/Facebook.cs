@@ -153,6 +153,7 @@ public static class FB
 		if (result == null)
 		{
 			feeds.Add(linkName + " " + linkCaption);
+			Debug.Log("Facebook: posted to the feed: " + feeds.Last());
 			result = new FBResult { Text = "{\"id\":\"" + PlayerId + "_" + feeds.Count + "\"}" };
 		}
 		if (callback != null) callback(result);

@@ -41,7 +41,9 @@ public class RealTimeService : TTUSingleton<RealTimeService>
 
 	public void SendBytes(byte[] data)
 	{
-		if (IsConnected) sent.Add(data);
+		if (!IsConnected) return;
+		Debug.Log("RealTimeService: sent " + BitConverter.ToString(data));
+		sent.Add(data);
 	}
 
 	#region Host side

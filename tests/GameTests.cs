@@ -62,6 +62,7 @@ public class GameTests : SceneTest
 		Run(0.2f);
 		Assert.Equal("LET'S GO!", Text("CenterLabel"));
 		Assert.False(EngineHost.FindAny("TutorialStep2").activeSelf);
+		Assert.False(EngineHost.FindAny("Indicator").activeInHierarchy);
 		Assert.True(TTUSingleton<SinglePlayerModel>.Instance.DidTutorial);
 
 		Load("Game");
@@ -193,6 +194,20 @@ public class GameTests : SceneTest
 		Run(0.5f);
 		Assert.False(EngineHost.FindAny("ContinuePanel").activeSelf);
 		Assert.True(EngineHost.FindAny("GameEndPanel").activeSelf);
+	}
+
+	[Fact]
+	public void ResumingOverTheContinueWindowKeepsItOpen()
+	{
+		Play();
+		Run(0.5f);
+		PlaceOnRunner("ObstacleCenter");
+		Run(1.5f);
+		Cmd("send PauseBtn OnClick");
+		Run(0.5f);
+		Cmd("send ResumeBtn OnClick");
+		Run(1f);
+		Assert.True(EngineHost.FindAny("ContinuePanel").activeSelf);
 	}
 
 	[Fact]

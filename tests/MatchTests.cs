@@ -46,7 +46,7 @@ public class MatchTests : SceneTest
 		Cmd("send AndroidMultiplayerPanel MultiplayerInvite");
 		Run(0.5f);
 		Assert.True(EngineHost.FindAny("InviteBtn").transform.up.x > 0.9f);
-		Social.localUser.authenticated = false;
+		Cmd("signin off");
 		Cmd("pause off");
 		Run(0.7f);
 		Assert.Equal(Vector3.up, EngineHost.FindAny("InviteBtn").transform.up);
@@ -140,7 +140,10 @@ public class MatchTests : SceneTest
 		Cmd("send MultiPlayerGameOverPanel OnReplay");
 		Assert.True(Active("PreGamePanel"));
 		Assert.False(Active("MultiPlayerGameOverPanel"));
-		Run(3.1f);
+		Vector3 at = EngineHost.FindAny("PlayerContainer").transform.position;
+		Run(1f);
+		Assert.Equal(at, EngineHost.FindAny("PlayerContainer").transform.position);
+		Run(2.1f);
 		Assert.False(Active("PreGamePanel"));
 		Crash("Player");
 

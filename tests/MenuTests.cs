@@ -12,8 +12,7 @@ public class MenuTests : SceneTest
 
 	private static void OpenLeaderboard()
 	{
-		Load("MainMenu");
-		Run(0.1f);
+		Cmd("scene MainMenu");
 		Cmd("send LeaderboardBtn OnClick");
 		Run(0.1f);
 	}
@@ -155,6 +154,7 @@ public class MenuTests : SceneTest
 		Run(1.7f);
 		GameObject box = EngineHost.FindAny("FBReminderBox");
 		Assert.Equal(Vector3.zero, box.transform.localPosition);
+		Assert.Equal(Vector3.zero, EngineHost.FindAny("Box").transform.position);
 		Assert.Equal(1f, Find<UIWidget>("Box").alpha);
 
 		Cmd("send FBReminderBox OnClickSocial");
@@ -186,6 +186,8 @@ public class MenuTests : SceneTest
 	[Fact]
 	public void TheDailyBonusComesAtTwentyOClock()
 	{
+		Load("Loading");
+		Assert.True(PlayerPrefs.HasKey("DailyBonusModelNextTime"));
 		DailyBonusModel bonus = TTUSingleton<DailyBonusModel>.Instance;
 		DateTime next = bonus.NextTime;
 		Assert.Equal(20, next.Hour);
@@ -196,6 +198,17 @@ public class MenuTests : SceneTest
 		bonus.ResetDailyBonusCount();
 		Assert.Equal(20, bonus.NextTime.Hour);
 		Assert.InRange((bonus.NextTime - DateTime.Now).TotalHours, 0, 24);
+	}
+
+	[Fact]
+	public void ATapOnTheToggleSwapsItsViews()
+	{
+		Load("MainMenu");
+		Run(0.05f);
+		Assert.True(EngineHost.FindAny("ToggleEnabled").activeSelf);
+		Cmd("send ToggleBtn OnClick");
+		Assert.False(EngineHost.FindAny("ToggleEnabled").activeSelf);
+		Assert.True(EngineHost.FindAny("ToggleDisabled").activeSelf);
 	}
 
 	[Fact]
