@@ -37,6 +37,15 @@ public class GameTests : SceneTest
 		return placed;
 	}
 
+	/// <summary>Plays half a second, then crashes and waits for the continue window.</summary>
+	private static void CrashIntoTheContinueWindow()
+	{
+		Play();
+		Run(0.5f);
+		PlaceOnRunner("ObstacleCenter");
+		Run(1.5f);
+	}
+
 	private static string[] Popups()
 	{
 		return Object.FindObjectsOfType<PlayerShadowOSF>().Select(p => p.GetComponent<UILabel>().text).ToArray();
@@ -186,10 +195,7 @@ public class GameTests : SceneTest
 	[Fact]
 	public void TheEndButtonOpensTheGameEndWindow()
 	{
-		Play();
-		Run(0.5f);
-		PlaceOnRunner("ObstacleCenter");
-		Run(1.5f);
+		CrashIntoTheContinueWindow();
 		Cmd("send ContinuePanel OnEndGame");
 		Run(0.5f);
 		Assert.False(EngineHost.FindAny("ContinuePanel").activeSelf);
@@ -199,10 +205,7 @@ public class GameTests : SceneTest
 	[Fact]
 	public void ResumingOverTheContinueWindowKeepsItOpen()
 	{
-		Play();
-		Run(0.5f);
-		PlaceOnRunner("ObstacleCenter");
-		Run(1.5f);
+		CrashIntoTheContinueWindow();
 		Cmd("send PauseBtn OnClick");
 		Run(0.5f);
 		Cmd("send ResumeBtn OnClick");
