@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -61,14 +62,13 @@ public class DailyBonusModel : TTUSingleton<DailyBonusModel> {
 	{
 		get
 		{
-			// Stored as local culture text; parsing relies on the same culture when it is read
-			// back.
-			DateTime result = DateTime.Parse (TTUPlayerPrefsWrapperSc.GetValue ("DailyBonusModelNextTime",string.Empty));
+			// Stored as invariant culture text, so a change of device language reads it back the same.
+			DateTime result = DateTime.Parse (TTUPlayerPrefsWrapperSc.GetValue ("DailyBonusModelNextTime",string.Empty), CultureInfo.InvariantCulture);
 			return result;
 		}
 		set
 		{
-			TTUPlayerPrefsWrapperSc.SetValue ("DailyBonusModelNextTime",value.ToString());
+			TTUPlayerPrefsWrapperSc.SetValue ("DailyBonusModelNextTime",value.ToString(CultureInfo.InvariantCulture));
 		}
 	}
 }

@@ -10,10 +10,10 @@ public class FBGameUser : IComparable<FBGameUser> {
 	public bool isPlaying;
 
 	/// <summary>
-	/// Higher scores sort first; never returns 0, so equal scores keep no fixed order.
+	/// Higher scores sort first; equal scores compare as 0.
 	/// </summary>
 	public int CompareTo(FBGameUser other)
 	{
-		return (other.score>score) ? 1 : -1;
+		return other.score.CompareTo(score);
 	}
 }

@@ -53,8 +53,7 @@ public class FBHighScorePanel : MonoBehaviour {
 		for (int i = 0; i < TTUSingleton<FBIntegrationMngr>.Instance.gameUsers.Count; i++) 
 		{
 			FBGameUser user = TTUSingleton<FBIntegrationMngr>.Instance.gameUsers[i];
-			// Reuses existing rows first; extra rows from an earlier longer list stay shown with
-			// old data.
+			// Reuses existing rows first; extra rows from an earlier longer list are hidden below.
 			if (i < scrollViewButtons.Count)
 			{
 				scrollViewButtons[i].Init(user);
@@ -71,7 +70,7 @@ public class FBHighScorePanel : MonoBehaviour {
 			// Rows are stacked 225 units apart below the template, so row 2 is 450 below.
 			Vector3 position = scoreBoardItemPrefab.transform.localPosition - 225f*(Vector3.up*i);
 			scrollViewButtons[i].transform.localPosition = position;
-			scrollViewButtons[i].gameObject.SetActive(true);
+			scrollViewButtons[i].gameObject.SetActive(i < TTUSingleton<FBIntegrationMngr>.Instance.gameUsers.Count);
 		}
 	}
 

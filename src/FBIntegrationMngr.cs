@@ -71,11 +71,15 @@ public class FBIntegrationMngr : TTUSingleton<FBIntegrationMngr> {
             return;
         }
 
-        // If Facebook is not yet initialised, no login starts and inLogIn stays set, so later
-        // calls return at once.
+        // If Facebook is not yet initialised, no login starts and the attempt reports failure.
         if (!FB.IsLoggedIn && FB.IsInitialized)
         {
 			FB.Login(permissions, (FBResult b)=>FacebookLoginCallback(b, callback));
+        }
+        else
+        {
+			inLogIn = false;
+			EventManager.RaiseAction (callback, false);
         }
     }
 
@@ -83,8 +87,8 @@ public class FBIntegrationMngr : TTUSingleton<FBIntegrationMngr> {
 	private void FacebookLoginCallback(FBResult result, Action<bool> callback)
 	{
 		inLogIn = false;
-		// Success means no error text; a cancelled login can still report true here.
-		EventManager.RaiseAction(callback, string.IsNullOrEmpty(result.Error));
+		// Success means no error text and a logged-in user; a cancelled login reports false.
+		EventManager.RaiseAction(callback, string.IsNullOrEmpty(result.Error) && FB.IsLoggedIn);
 		// Scores are fetched after every login attempt, whether it worked or not.
 		PullScore ();
 	}
@@ -118,13 +122,14 @@ public class FBIntegrationMngr : TTUSingleton<FBIntegrationMngr> {
         if (string.IsNullOrEmpty(rslt.Error))
         {
             Debug.Log("Successfully Submited score to Facebook");
+            // Reloads the leaderboard only after a successful submit, so a failing one is not
+            // synced and sent again.
+            PullScore();
         }
         else
         {
             Debug.Log("Failed to submit score to facebook with error:" + rslt.Error);
         }
-        // Reloads the leaderboard even when the submit failed.
-        PullScore();
     }
 
 	public void PullScore()
@@ -287,7 +292,8 @@ public class FBIntegrationMngr : TTUSingleton<FBIntegrationMngr> {
 			return;
 		}
 		Dictionary<string, object> resultData = Facebook.MiniJSON.Json.Deserialize(rslt.Text) as Dictionary<string, object>;
-		List<object> ids = (List<object>)resultData["to"];
+		// A cancelled dialog answers with no recipient list: nobody was invited.
+		List<object> ids = resultData.ContainsKey("to") ? (List<object>)resultData["to"] : new List<object>();
 		int numOfInvited = 0;
 		for (int i = 0; i < ids.Count; i++)
 		{

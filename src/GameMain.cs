@@ -230,7 +230,9 @@ public class GameMain : MonoBehaviour {
 	}
 
 	private void TakeLifePickup () {
-		AudioSource.PlayClipAtPoint(comboSnd, Vector3.zero);
+		if(!DORMEZOSingleton<SettingsModel>.Instance.IsMute){
+			AudioSource.PlayClipAtPoint(comboSnd, Vector3.zero);
+		}
 		DORMEZOSingleton<SinglePlayerModel>.Instance.Credits++;
 		CreatePlayerShadowOSF("+1 LIFE");
 	}
@@ -238,7 +240,7 @@ public class GameMain : MonoBehaviour {
 
 	private void TakeScorePickup () {
 		_comboCounter++;
-		if(!_pickUpsAudio.isPlaying) {
+		if(!_pickUpsAudio.isPlaying && !DORMEZOSingleton<SettingsModel>.Instance.IsMute) {
 			_pickUpsAudio.Play();
 		}
 
@@ -261,7 +263,9 @@ public class GameMain : MonoBehaviour {
 	private void ComboEnd () {
 		// With COMBO_AMT at 1, any pickup ends in a combo popup; the counter is reset only here.
 		if(_comboCounter >= COMBO_AMT) {
-			AudioSource.PlayClipAtPoint(comboSnd, Vector3.zero);
+			if(!DORMEZOSingleton<SettingsModel>.Instance.IsMute){
+				AudioSource.PlayClipAtPoint(comboSnd, Vector3.zero);
+			}
 			CreatePlayerShadowOSF("+" + (_comboCounter * POINTS_PER_PICKUP).ToString());
 			_comboCounter = 0;
 		}
@@ -373,7 +377,9 @@ public class GameMain : MonoBehaviour {
 		// crash.
 		StopCoroutine("LevelUpCoro");
 
-		AudioSource.PlayClipAtPoint(deathSnd, Vector3.zero);
+		if(!DORMEZOSingleton<SettingsModel>.Instance.IsMute){
+			AudioSource.PlayClipAtPoint(deathSnd, Vector3.zero);
+		}
 
 		if(DORMEZOSingleton<SettingsModel>.Instance.IsVibrate){
 			Handheld.Vibrate();

@@ -71,10 +71,12 @@ public class LineMoveController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A zero or negative time applies the speed at once and calls onComplete synchronously.
+	/// A zero or negative time applies the speed at once and calls onComplete synchronously. Either
+	/// way a speed tween still running is cancelled first.
 	/// </summary>
 	public void ChangeSpeed( float toSpeed, float time = 0, Action onComplete = null )
 	{
+		LeanTween.cancel (gameObject);
 		if ( time <= 0 )
 		{
 			_speed = toSpeed;

@@ -67,8 +67,6 @@ public class MultiplayerGameMain : MonoBehaviour {
 		_model.MyData.Score = _model.HisData.Score = 0;
 		_lineMoveController.Init();
 		_lineMoveController.CanAddCollidables = false;
-		// Stops the slow-down left running by the race that just ended.
-		LeanTween.cancel(gameObject);
 		_lineMoveController.ChangeSpeed(0);
 		player.Reset();
 		opponent.Reset();

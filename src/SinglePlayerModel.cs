@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 public class SinglePlayerModel : DORMEZOSingleton<SinglePlayerModel> {
 
@@ -26,11 +27,11 @@ public class SinglePlayerModel : DORMEZOSingleton<SinglePlayerModel> {
 
 	private DateTime InitialStartGameTime {
 		get {
-			DateTime initialStart = DateTime.Parse(DORMEZOPlayerPrefsWrapperSc.GetValue("InitialStartGameTime", "0"));
+			DateTime initialStart = DateTime.Parse(DORMEZOPlayerPrefsWrapperSc.GetValue("InitialStartGameTime", "0"), CultureInfo.InvariantCulture);
 			return initialStart;
 		}
 		set {
-			DORMEZOPlayerPrefsWrapperSc.SetValue("InitialStartGameTime", value.ToString());
+			DORMEZOPlayerPrefsWrapperSc.SetValue("InitialStartGameTime", value.ToString(CultureInfo.InvariantCulture));
 		}
 	}
 
@@ -128,7 +129,7 @@ public class SinglePlayerModel : DORMEZOSingleton<SinglePlayerModel> {
 			return _gameColor;
 		}
 		set {
-			value.a = 255;
+			value.a = 1;
 			_gameColor = value;
 		}
 	}

@@ -76,7 +76,7 @@ public static class FB
 		if (score.HasValue) _scores[id] = score.Value;
 	}
 
-	/// <summary>The friends the player picks in the next app request.</summary>
+	/// <summary>The friends the player picks in the next app request; none closes the dialog.</summary>
 	public static void PickFriends(params string[] ids) { _picked = ids; }
 
 	public static int? ScoreOf(string id)
@@ -166,7 +166,7 @@ public static class FB
 		if (result == null)
 		{
 			string[] ids = _picked.Where(id => _names.ContainsKey(id) && id != PlayerId).ToArray();
-			result = new FBResult { Text = JsonSerializer.Serialize(new { request = "req" + ids.Length, to = ids }) };
+			result = new FBResult { Text = ids.Length == 0 ? "{\"cancelled\":true}" : JsonSerializer.Serialize(new { request = "req" + ids.Length, to = ids }) };
 		}
 		if (callback != null) callback(result);
 	}

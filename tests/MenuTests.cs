@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -123,6 +124,11 @@ public class MenuTests : SceneTest
 		Cmd("send FBHighScorePanel FBInvite");
 		Assert.Equal(3, Credits);
 
+		Cmd("fb pick");
+		Cmd("send FBHighScorePanel FBInvite");
+		Assert.Equal(3, Credits);
+		Assert.True(Logged("HandleInvite 0"));
+
 		Cmd("net off");
 		Cmd("fb pick 4");
 		Cmd("send FBHighScorePanel FBInvite");
@@ -184,12 +190,17 @@ public class MenuTests : SceneTest
 	}
 
 	[Fact]
-	public void TheDailyBonusComesAtTwentyOClock()
+	public void TheDailyBonusComesAtTwentyOClockWhateverTheLanguage()
 	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		Load("Loading");
 		Assert.True(PlayerPrefs.HasKey("DailyBonusModelNextTime"));
 		DailyBonusModel bonus = TTUSingleton<DailyBonusModel>.Instance;
-		DateTime next = bonus.NextTime;
+		CultureInfo.CurrentCulture = new CultureInfo("en-US");
+		DateTime next;
+		try { next = bonus.NextTime; }
+		finally { CultureInfo.CurrentCulture = culture; }
 		Assert.Equal(20, next.Hour);
 		Assert.InRange((next - DateTime.Now).TotalHours, 48, 72);
 		Assert.False(bonus.HasDailBonus);
