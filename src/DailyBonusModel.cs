@@ -63,8 +63,7 @@ public class DailyBonusModel : TTUSingleton<DailyBonusModel> {
 		get
 		{
 			// Stored as invariant culture text, so a change of device language reads it back the same.
-			DateTime result = DateTime.Parse (TTUPlayerPrefsWrapperSc.GetValue ("DailyBonusModelNextTime",string.Empty), CultureInfo.InvariantCulture);
-			return result;
+			return DateTime.Parse (TTUPlayerPrefsWrapperSc.GetValue ("DailyBonusModelNextTime",string.Empty), CultureInfo.InvariantCulture);
 		}
 		set
 		{

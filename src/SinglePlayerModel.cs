@@ -27,8 +27,7 @@ public class SinglePlayerModel : DORMEZOSingleton<SinglePlayerModel> {
 
 	private DateTime InitialStartGameTime {
 		get {
-			DateTime initialStart = DateTime.Parse(DORMEZOPlayerPrefsWrapperSc.GetValue("InitialStartGameTime", "0"), CultureInfo.InvariantCulture);
-			return initialStart;
+			return DateTime.Parse(DORMEZOPlayerPrefsWrapperSc.GetValue("InitialStartGameTime", "0"), CultureInfo.InvariantCulture);
 		}
 		set {
 			DORMEZOPlayerPrefsWrapperSc.SetValue("InitialStartGameTime", value.ToString(CultureInfo.InvariantCulture));
