@@ -96,15 +96,15 @@ public class FBIntegrationMngr : TTUSingleton<FBIntegrationMngr> {
 	public void StartSingleFacebookShare(float score)
 	{
 		// Share runs only after a login callback that reports success.
-		FBLogin (FBResult =>{if (FBResult) FacebookFeedShare(score);});
+		FBLogin (isLoggedIn =>{if (isLoggedIn) FacebookFeedShare(score);});
 	}
 	public void StartMultiFacebookShare(float score,string opponentName)
 	{
-		FBLogin (FBResult =>{if (FBResult) FacebookMultiFeedShare(score,opponentName);});
+		FBLogin (isLoggedIn =>{if (isLoggedIn) FacebookMultiFeedShare(score,opponentName);});
 	}
 	public void StartFacebookInvite()
 	{
-		FBLogin (FBResult =>{if (FBResult) FacebookInvite();});
+		FBLogin (isLoggedIn =>{if (isLoggedIn) FacebookInvite();});
 	}
 
     public void SubmitScore()

@@ -174,8 +174,8 @@ public class LineMoveController : MonoBehaviour
 			changeArrayDir = true;
 		}
 
-		GameObject prefab = Instantiate( Resources.Load("Segments/" + nameId) ) as GameObject;
-		LineSegmentBase lineSeg = prefab.GetComponent<LineSegmentBase>();
+		GameObject segmentObj = Instantiate( Resources.Load("Segments/" + nameId) ) as GameObject;
+		LineSegmentBase lineSeg = segmentObj.GetComponent<LineSegmentBase>();
 		lineSeg.transform.position = startingPosition;
 		lineSeg.transform.up = startingDiraction;
 		lineSeg.transform.parent = _pathRoot.transform;

@@ -78,19 +78,19 @@ public class MultiPlayerGameOverPanel : ShowableWindow {
 		}
     }
 	/// <summary>
-	/// A positive accessScore gains one level and one credit, then animates that leftover against
+	/// A positive excessScore gains one level and one credit, then animates that leftover against
 	/// the new level's bounds. The chain ends on the first round with none left, which clears the
 	/// overlay and shows the ad.
 	/// </summary>
-	private void OnBarAnimcomplete(int current, int accessScore) {
+	private void OnBarAnimcomplete(int current, int excessScore) {
 		_singleModel.Experience = current;
 
-		if (accessScore > 0) {
+		if (excessScore > 0) {
 			_singleModel.Level++;
 			_singleModel.Credits++;
 
 			bar.Init(_singleModel.Experience, _singleModel.MinCurrentLvlXp, _singleModel.MaxCurrentLvlXp);
-			bar.AddScore(accessScore);
+			bar.AddScore(excessScore);
 		} else {
 			overlay.SetActive(false);
 			TTUAdsManagerSc.ShowInterstitial(null);
@@ -156,7 +156,7 @@ public class MultiPlayerGameOverPanel : ShowableWindow {
         // Rewinds the tweens so the next Show plays them from the start.
         ResetAnims();
     }
-    private void OnRealTimePlayerDisconnected(string obj) {
+    private void OnRealTimePlayerDisconnected(string player) {
         readyBtn1.Disable();
         readyBtn2.Disable();
     }
