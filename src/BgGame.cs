@@ -3,11 +3,11 @@ using Game;
 
 //logic for MainMenu background game
 
+/// <summary>
+/// Drives the menu background run with random lane changes and no obstacles.
+/// </summary>
 public class BgGame : MonoBehaviour {
 
-	/// <summary>
-	/// Drives the menu background run with random lane changes and no obstacles.
-	/// </summary>
 	private LineMoveController _lineMoveController;
 	public GamePlayer player;
 

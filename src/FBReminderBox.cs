@@ -39,7 +39,7 @@ public class FBReminderBox : MonoBehaviour {
 		StartTransOut();
 
 		if (!TTUNetworkCheck.HasInternetConnection()) {
-			Debug.Log ("FBHighScorePanel.LoginToFacebook No Internet Connection!");
+			Debug.Log ("FBReminderBox.OnClickSocial No Internet Connection!");
 			TTUSingleton<TTUOverLayMsg>.Instance.Show("No Internet Connection!", true);
 			return;
 		}
