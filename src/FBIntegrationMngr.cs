@@ -74,7 +74,7 @@ public class FBIntegrationMngr : TTUSingleton<FBIntegrationMngr> {
         // If Facebook is not yet initialised, no login starts and the attempt reports failure.
         if (!FB.IsLoggedIn && FB.IsInitialized)
         {
-			FB.Login(permissions, (FBResult b)=>FacebookLoginCallback(b, callback));
+			FB.Login(permissions, (FBResult result)=>FacebookLoginCallback(result, callback));
         }
         else
         {
